@@ -37,6 +37,27 @@ namespace Financial_Forecasting.Tests
             Assert.True(double.IsNaN(IndicatorsDAO.CalculateMFI(close, high, low, volume, 4, 3)));
         }
 
+        [Theory]
+        [InlineData(1, 50, -50, 100)]
+        [InlineData(-1, -50, 50, 0)]
+        public void DirectionalIndicatorsAndMfiFollowTheTrend(int step, double diu, double did, double mfi)
+        {
+            // Close moves by step a day, high = close + 1, low = close - 1: each true range is 2
+            double[] close = new double[15], high = new double[15], low = new double[15];
+            long[] volume = new long[15];
+            for (int i = 0; i < 15; i++)
+            {
+                close[i] = 100 + step * i;
+                high[i] = close[i] + 1;
+                low[i] = close[i] - 1;
+                volume[i] = 1000;
+            }
+
+            Assert.Equal(diu, IndicatorsDAO.CalculateDIU(close, high, low, 14, 14), 9);
+            Assert.Equal(did, IndicatorsDAO.CalculateDID(close, high, low, 14, 14), 9);
+            Assert.Equal(mfi, IndicatorsDAO.CalculateMFI(close, high, low, volume, 14, 14), 9);
+        }
+
         [Fact]
         public void MovingAverages()
         {

@@ -29,6 +29,17 @@ namespace Financial_Forecasting.Tests
             Assert.Equal(300, last.Volume);
         }
 
+        [Fact]
+        public void IdIsTheBareFileName()
+        {
+            var path = WriteRaw("EURUSD.csv", 10);
+            var ofName = Path.Combine(Folder, "out.csv");
+
+            Assert.Equal("EURUSD", new RawDataDAO().LoadData(path).ID);
+            new RawDataDAO().ProcessRawData(path, ofName, 1, 3, 1);
+            Assert.Equal("EURUSD", File.ReadAllLines(ofName)[0]);
+        }
+
         [Theory]
         [InlineData(1, 5, 5, "ClosePrice-0")]
         [InlineData(2, 5, 5, "ClosePrice-0")]

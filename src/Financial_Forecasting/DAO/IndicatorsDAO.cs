@@ -150,7 +150,7 @@ namespace DAO
             double numerator = 0, denominator = 0;
             for (int i = curIndex - period + 1; i <= curIndex; i++)
             {
-                numerator += lowPrices[i] - lowPrices[i - 1];
+                numerator += lowPrices[i - 1] - lowPrices[i];
 
                 var p2 = highPrices[i] - closePrices[i - 1];
                 var p3 = lowPrices[i] - closePrices[i - 1];
@@ -231,7 +231,7 @@ namespace DAO
                     MF_negative += TP * volumes[i];
                 }
             }
-            MFI = (MF_negative * 100) / (MF_positive + MF_negative);
+            MFI = (MF_positive * 100) / (MF_positive + MF_negative);
             return MFI;
         }
         #endregion

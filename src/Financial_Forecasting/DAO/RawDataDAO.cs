@@ -26,7 +26,7 @@ namespace DAO
             string line;
 
             // Lấy ndd nhập vào
-            ret.ID = fileName.Substring(fileName.LastIndexOf('\\') + 1);
+            ret.ID = fileName.Substring(fileName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             ret.ID = ret.ID.Remove(ret.ID.IndexOf('.'));
 
             StreamReader sr = null;
@@ -98,7 +98,7 @@ namespace DAO
                 StreamWriter sw = new StreamWriter(ofName);
 
                 // Get ndd name (ID)
-                string line = ifName.Substring(ifName.LastIndexOf('\\') + 1);
+                string line = ifName.Substring(ifName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 line = line.Replace(".csv", "");
                 sw.WriteLine(line);
 
