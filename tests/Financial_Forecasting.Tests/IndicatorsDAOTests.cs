@@ -24,13 +24,15 @@ namespace Financial_Forecasting.Tests
         [Fact]
         public void StrengthIndices()
         {
-            double[] close = { 10, 12, 11, 14 }, high = { 11, 13, 13, 15 }, low = { 9, 10, 10, 12 };
+            double[] close = { 10, 12, 9, 14 }, high = { 11, 13, 10, 15 }, low = { 9, 10, 8, 12 };
             long[] volume = { 100, 200, 300, 400 };
 
-            // DI+: high moves 2 + 0 + 2 over true ranges 3 + 3 + 4
-            Assert.Equal(40, IndicatorsDAO.CalculateDIU(close, high, low, 3, 3), 9);
+            // DI+: high moves up 2 + 0 + 5 over true ranges 3 + 4 (from the close 12 before down to the low 8) + 6
+            Assert.Equal(700.0 / 13, IndicatorsDAO.CalculateDIU(close, high, low, 3, 3), 9);
             // VR: volume of the up days 200 + 400 over that of the down day 300
             Assert.Equal(2, IndicatorsDAO.CalculateVR(close, volume, 3, 3), 9);
+            // VR: half the volume 300 of the unchanged day counts on each side
+            Assert.Equal(350.0 / 150, IndicatorsDAO.CalculateVR(new double[] { 10, 11, 11 }, volume, 2, 2), 9);
             Assert.True(double.IsNaN(IndicatorsDAO.CalculateDIU(close, high, low, 2, 3)));
             Assert.True(double.IsNaN(IndicatorsDAO.CalculateDID(close, high, low, 4, 3)));
             Assert.True(double.IsNaN(IndicatorsDAO.CalculateVR(close, volume, 2, 3)));
@@ -38,11 +40,11 @@ namespace Financial_Forecasting.Tests
         }
 
         [Theory]
-        [InlineData(1, 50, -50, 100)]
-        [InlineData(-1, -50, 50, 0)]
+        [InlineData(3, 75, 0, 100)]
+        [InlineData(-3, 0, 75, 0)]
         public void DirectionalIndicatorsAndMfiFollowTheTrend(int step, double diu, double did, double mfi)
         {
-            // Close moves by step a day, high = close + 1, low = close - 1: each true range is 2
+            // Close moves by step a day, high = close + 1, low = close - 1: each true range is 4, from the close before
             double[] close = new double[15], high = new double[15], low = new double[15];
             long[] volume = new long[15];
             for (int i = 0; i < 15; i++)

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using DAO;
 using Xunit;
@@ -10,9 +11,12 @@ namespace Financial_Forecasting.Tests
     /// </summary>
     public class RawDataDAOTests : TempFolderTests
     {
-        [Fact]
-        public void LoadDataSortsRecordsOldestFirstWithTheirValues()
+        [Theory]
+        [InlineData("")]
+        [InlineData("de-DE")]   // a machine that writes 1,2 for 1.2
+        public void LoadDataSortsRecordsOldestFirstWithTheirValues(string culture)
         {
+            CultureInfo.CurrentCulture = new CultureInfo(culture);
             var path = Path.Combine(Folder, "EURUSD.csv");
             File.WriteAllText(path, "Date,Open,High,Low,Close,Volume\r\n"
                 + "2024-01-03,1.2,1.5,1.1,1.4,300\r\n"
@@ -43,9 +47,9 @@ namespace Financial_Forecasting.Tests
         [Theory]
         [InlineData(1, 5, 5, "ClosePrice-0")]
         [InlineData(2, 5, 5, "ClosePrice-0")]
-        [InlineData(3, 9, 5, "ROC-1")]
+        [InlineData(3, 5, 5, "ROC-1")]     // type 3 starts at day 8 whatever numDaysBefore is
         [InlineData(4, 5, 4, "ROC-1")]
-        [InlineData(6, 21, 13, "BB-Mid")]
+        [InlineData(6, 10, 13, "BB-Mid")]  // type 6 at day 20
         [InlineData(7, 3, 15, "Open-0")]
         [InlineData(8, 3, 12, "Open-0")]
         public void ProcessRawDataWritesAsManyRowsAsItsCountLineAndLoadsBack(int type, int numDaysBefore, int numInputs, string firstInput)
@@ -55,7 +59,8 @@ namespace Financial_Forecasting.Tests
             new RawDataDAO().ProcessRawData(WriteRaw("EURUSD.csv", 30), ofName, type, numDaysBefore, 2);
 
             var lines = File.ReadAllLines(ofName);
-            Assert.Equal(30 - numDaysBefore - 2 + 1, Convert.ToInt32(lines[1]));
+            var firstDay = type == 3 ? 8 : type == 6 ? 20 : numDaysBefore - 1;
+            Assert.Equal(30 - 2 - firstDay, Convert.ToInt32(lines[1]));
             Assert.Equal(Convert.ToInt32(lines[1]), lines.Length - 3);
             var header = lines[2].Split(',');
             Assert.Equal(numInputs + 4, header.Length);
@@ -65,12 +70,16 @@ namespace Financial_Forecasting.Tests
             Assert.Equal(numInputs, pdd.Inputs[0].Length);
         }
 
-        [Fact]
-        public void ProcessRawDataRowHoldsTheClosesBeforeAndTheRocAfter()
+        [Theory]
+        [InlineData("")]
+        [InlineData("de-DE")]
+        public void ProcessRawDataRowHoldsTheClosesBeforeAndTheRocAfter(string culture)
         {
+            var ifName = WriteRaw("EURUSD.csv", 10);
             var ofName = Path.Combine(Folder, "out.csv");
+            CultureInfo.CurrentCulture = new CultureInfo(culture);
 
-            new RawDataDAO().ProcessRawData(WriteRaw("EURUSD.csv", 10), ofName, 2, 3, 2);
+            new RawDataDAO().ProcessRawData(ifName, ofName, 2, 3, 2);
 
             // First row: day 2 with the closes of days 2, 1, 0, and the ROC from day 2 to day 4
             var pdd = new ProcessedDataDAO().LoadData(ofName);
@@ -79,6 +88,7 @@ namespace Financial_Forecasting.Tests
             Assert.Equal(Close(4), pdd.ActualClosePrices[0]);
             Assert.Equal(new[] { Close(2), Close(1), Close(0) }, pdd.Inputs[0]);
             Assert.Equal((Close(4) - Close(2)) * 100 / Close(2), pdd.ActualOutputs[0], 9);
+            Assert.Equal(pdd.ActualOutputs[1], new ProcessedDataDAO().LoadData(ofName, Day(5), Day(6)).ActualOutputs[0]);
         }
 
         [Fact]

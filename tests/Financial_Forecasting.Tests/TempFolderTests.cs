@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -13,6 +14,8 @@ namespace Financial_Forecasting.Tests
         /// The test's folder
         /// </summary>
         protected readonly string Folder = Directory.CreateTempSubdirectory().FullName;
+
+        private readonly CultureInfo culture = CultureInfo.CurrentCulture;
 
         /// <summary>
         /// Write a raw price file of weekdays from 2024-01-01, newest day first, as a quote site gives it.
@@ -51,10 +54,11 @@ namespace Financial_Forecasting.Tests
         }
 
         /// <summary>
-        /// Delete the test's folder
+        /// Delete the test's folder, and put back the culture that a test may have changed
         /// </summary>
         public void Dispose()
         {
+            CultureInfo.CurrentCulture = culture;
             Directory.Delete(Folder, true);
         }
     }

@@ -118,10 +118,10 @@ namespace DAO
             double numerator = 0, denominator = 0;
             for (int i = curIndex - period + 1; i <= curIndex; i++)
             {
-                numerator += highPrices[i] - highPrices[i - 1];
+                numerator += Math.Max(highPrices[i] - highPrices[i - 1], 0);
 
                 var p2 = highPrices[i] - closePrices[i - 1];
-                var p3 = lowPrices[i] - closePrices[i - 1];
+                var p3 = closePrices[i - 1] - lowPrices[i];
                 var max = FindMax(highPrices[i] - lowPrices[i], p2, p3);
                 denominator += max;
             }
@@ -150,10 +150,10 @@ namespace DAO
             double numerator = 0, denominator = 0;
             for (int i = curIndex - period + 1; i <= curIndex; i++)
             {
-                numerator += lowPrices[i - 1] - lowPrices[i];
+                numerator += Math.Max(lowPrices[i - 1] - lowPrices[i], 0);
 
                 var p2 = highPrices[i] - closePrices[i - 1];
-                var p3 = lowPrices[i] - closePrices[i - 1];
+                var p3 = closePrices[i - 1] - lowPrices[i];
                 var max = FindMax(highPrices[i] - lowPrices[i], p2, p3);
                 denominator += max;
             }
@@ -192,8 +192,8 @@ namespace DAO
                     V_Down += volumes[i];
                 }
             }
-            V /= 2;
-            VR = (double)V_Up / (double)V_Down;
+            V -= V_Up + V_Down;     // Volume of the unchanged days: half of it counts up, half down
+            VR = (V_Up + V / 2.0) / (V_Down + V / 2.0);
             return VR;
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using DTO;
 
@@ -63,7 +64,7 @@ namespace DAO
                         throw new System.Exception("Start day is invalid!");
                     }
                     lstData = line.Split(',');
-                    var curDate = Convert.ToDateTime(lstData[0]);
+                    var curDate = Convert.ToDateTime(lstData[0], CultureInfo.InvariantCulture);
                     var numDays = curDate.Subtract(startDay);    // Check CurrentDate <= startDay?
                     if (numDays.Days >= 0)  // Read data if CurrentDate is between (startDay -> endDay)
                     {
@@ -72,14 +73,14 @@ namespace DAO
                 } while (true);
 
                 // Add data
-                var date = Convert.ToDateTime(lstData[0]);
-                var curCP = Convert.ToDouble(lstData[1]);
-                var actualCP = Convert.ToDouble(lstData[2]);
-                var actualOutput = Convert.ToDouble(lstData[lstData.Length - 1]);
+                var date = Convert.ToDateTime(lstData[0], CultureInfo.InvariantCulture);
+                var curCP = Convert.ToDouble(lstData[1], CultureInfo.InvariantCulture);
+                var actualCP = Convert.ToDouble(lstData[2], CultureInfo.InvariantCulture);
+                var actualOutput = Convert.ToDouble(lstData[lstData.Length - 1], CultureInfo.InvariantCulture);
                 double[] inputs = new double[lstData.Length - 4];
                 for (int i = 0; i < inputs.Length; i++)
                 {
-                    inputs[i] = Convert.ToDouble(lstData[3 + i]);
+                    inputs[i] = Convert.ToDouble(lstData[3 + i], CultureInfo.InvariantCulture);
                 }
                 lsDate.Add(date);
                 lsCurCP.Add(curCP);
@@ -94,19 +95,19 @@ namespace DAO
                     lstData = line.Split(',');
 
                     // Check endDay
-                    var curDate = Convert.ToDateTime(lstData[0]);
+                    var curDate = Convert.ToDateTime(lstData[0], CultureInfo.InvariantCulture);
                     if (curDate.Subtract(endDay).Days > 0)    // Make sure that: if (curDate <= endDate) next => read next, else => stop
                     {
                         break;
                     }
 
-                    curCP = Convert.ToDouble(lstData[1]);
-                    actualCP = Convert.ToDouble(lstData[2]);
-                    actualOutput = Convert.ToDouble(lstData[lstData.Length - 1]);
+                    curCP = Convert.ToDouble(lstData[1], CultureInfo.InvariantCulture);
+                    actualCP = Convert.ToDouble(lstData[2], CultureInfo.InvariantCulture);
+                    actualOutput = Convert.ToDouble(lstData[lstData.Length - 1], CultureInfo.InvariantCulture);
                     inputs = new double[lstData.Length - 4];
                     for (int i = 0; i < inputs.Length; i++)
                     {
-                        inputs[i] = Convert.ToDouble(lstData[3 + i]);
+                        inputs[i] = Convert.ToDouble(lstData[3 + i], CultureInfo.InvariantCulture);
                     }
 
                     // Save data
@@ -191,14 +192,14 @@ namespace DAO
                     line = file.ReadLine();
                     lstData = line.Split(',');
 
-                    pdd.Dates[i] = Convert.ToDateTime(lstData[0]);
-                    pdd.CurClosePrices[i] = Convert.ToDouble(lstData[1]);
-                    pdd.ActualClosePrices[i] = Convert.ToDouble(lstData[2]);
-                    pdd.ActualOutputs[i] = Convert.ToDouble(lstData[lstData.Length - 1]);
+                    pdd.Dates[i] = Convert.ToDateTime(lstData[0], CultureInfo.InvariantCulture);
+                    pdd.CurClosePrices[i] = Convert.ToDouble(lstData[1], CultureInfo.InvariantCulture);
+                    pdd.ActualClosePrices[i] = Convert.ToDouble(lstData[2], CultureInfo.InvariantCulture);
+                    pdd.ActualOutputs[i] = Convert.ToDouble(lstData[lstData.Length - 1], CultureInfo.InvariantCulture);
                     pdd.Inputs[i] = new double[numOfInputs];
                     for (int j = 0; j < numOfInputs; j++)
                     {
-                        pdd.Inputs[i][j] = Convert.ToDouble(lstData[3 + j]);
+                        pdd.Inputs[i][j] = Convert.ToDouble(lstData[3 + j], CultureInfo.InvariantCulture);
                     }
                 }
                 file.Close();

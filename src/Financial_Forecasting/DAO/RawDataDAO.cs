@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 using DTO;
@@ -93,8 +94,11 @@ namespace DAO
         public void ProcessRawData(string ifName, string ofName, int type, int numDaysBefore, int numDaysPredict)
         {
             RawDataDTO rdd = LoadData(ifName);
+            CultureInfo culture = CultureInfo.CurrentCulture;
             try
             {
+                // Write numbers and dates the same way on every machine, as ProcessedDataDAO reads them
+                CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
                 StreamWriter sw = new StreamWriter(ofName);
 
                 // Get ndd name (ID)
@@ -103,7 +107,7 @@ namespace DAO
                 sw.WriteLine(line);
 
                 // Write numRecords
-                var tmp = rdd.RawRecords.Count - numDaysBefore - numDaysPredict + 1;
+                var tmp = rdd.RawRecords.Count - (type == 3 ? 9 : type == 6 ? 21 : numDaysBefore) - numDaysPredict + 1; // Types 3 and 6 start at day 8 and 20
                 line = tmp.ToString();
                 sw.WriteLine(line);
 
@@ -293,6 +297,10 @@ namespace DAO
             catch (System.Exception ex)
             {
                 throw ex;
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
             }
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Contains classes that carry data between the DAO classes and their callers
@@ -47,12 +48,12 @@ namespace DTO
         public void GetData(string line)
         {
             string[] lstData = line.TrimEnd('\r').Split(',');
-            Date = Convert.ToDateTime(lstData[0]);
-            OpenPrice = Convert.ToDouble(lstData[1]);
-            HighPrice = Convert.ToDouble(lstData[2]);
-            LowPrice = Convert.ToDouble(lstData[3]);
-            ClosePrice = Convert.ToDouble(lstData[4]);
-            Volume = Convert.ToInt64(lstData[5]);
+            Date = Convert.ToDateTime(lstData[0], CultureInfo.InvariantCulture);
+            OpenPrice = Convert.ToDouble(lstData[1], CultureInfo.InvariantCulture);
+            HighPrice = Convert.ToDouble(lstData[2], CultureInfo.InvariantCulture);
+            LowPrice = Convert.ToDouble(lstData[3], CultureInfo.InvariantCulture);
+            ClosePrice = Convert.ToDouble(lstData[4], CultureInfo.InvariantCulture);
+            Volume = Convert.ToInt64(lstData[5], CultureInfo.InvariantCulture);
         }
     }
 }
