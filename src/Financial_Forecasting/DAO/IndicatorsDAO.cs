@@ -70,7 +70,7 @@ namespace DAO
                     timesUp++;
                 }
             }
-            PSY = (double)timesUp / (double)period * 100;
+            PSY = (double)timesUp / period * 100;
             return PSY;
         }
         #endregion
@@ -326,12 +326,11 @@ namespace DAO
             }
 
             // Calculate  
-            double EMA = closePrices[0], tmp = EMA;
-            var smoothVar = (double)2 / (double)(period + 1);
+            double EMA = closePrices[0];
+            var smoothVar = 2.0 / (period + 1);
             for (int i = 1; i <= curIndex; i++)
             {
-                EMA = (closePrices[i] - tmp) * smoothVar + tmp;
-                tmp = EMA;
+                EMA = (closePrices[i] - EMA) * smoothVar + EMA;
             }
             return EMA;
         }
@@ -358,9 +357,7 @@ namespace DAO
             double[] MACD = new double[curIndex + 1];
             for (int i = 0; i < MACD.Length; i++)
             {
-                double a = CalculateEMA(closePrices, i, period1);
-                double b = CalculateEMA(closePrices, i, period2);
-                MACD[i] = a - b;
+                MACD[i] = CalculateEMA(closePrices, i, period1) - CalculateEMA(closePrices, i, period2);
             }
             ret[0] = MACD[curIndex];        // MACD line 
             ret[1] = CalculateEMA(MACD, curIndex, period3); // Signal Line

@@ -107,8 +107,7 @@ namespace DAO
                 sw.WriteLine(line);
 
                 // Write numRecords
-                var tmp = rdd.RawRecords.Count - (type == 3 ? 9 : type == 6 ? 21 : numDaysBefore) - numDaysPredict + 1; // Types 3 and 6 start at day 8 and 20
-                line = tmp.ToString();
+                line = (rdd.RawRecords.Count - (type == 3 ? 9 : type == 6 ? 21 : numDaysBefore) - numDaysPredict + 1).ToString(); // Types 3 and 6 start at day 8 and 20
                 sw.WriteLine(line);
 
                 // Write first line
@@ -259,8 +258,7 @@ namespace DAO
                             {
                                 line += open[i - j] + "," + high[i - j] + "," + low[i - j] + "," + close[i - j] + "," + volume[i - j] + ",";
                             }
-                            var tmp1 = close[i + numDaysPredict];
-                            line += tmp1;
+                            line += close[i + numDaysPredict];
 
                             sw.WriteLine(line);
                         }
