@@ -132,15 +132,15 @@ namespace DAO
                 pdd.ActualClosePrices = new double[numRecords];
                 pdd.Inputs = new double[numRecords][];
                 pdd.ActualOutputs = new double[numRecords];
-                int numOfNeuroins = lsInputs[0].Length;
+                int numOfInputs = lsInputs[0].Length;
                 for (int i = 0; i < numRecords; i++)
                 {
                     pdd.Dates[i] = lsDate[i];
                     pdd.CurClosePrices[i] = lsCurCP[i];
                     pdd.ActualClosePrices[i] = lsActualCP[i];
                     pdd.ActualOutputs[i] = lsActualOutput[i];
-                    pdd.Inputs[i] = new double[numOfNeuroins];
-                    for (int j = 0; j < numOfNeuroins; j++)
+                    pdd.Inputs[i] = new double[numOfInputs];
+                    for (int j = 0; j < numOfInputs; j++)
                     {
                         pdd.Inputs[i][j] = lsInputs[i][j];
                     }
