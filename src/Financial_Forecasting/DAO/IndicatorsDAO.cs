@@ -47,7 +47,7 @@ namespace DAO
 
         /// <summary>
         /// Calculates a Psychological Line (PSY)
-        //  Index [0..100]. > 60 : Overbought. < 40 : Oversold. else : Range
+        /// Index [0..100]. > 60 : Overbought. < 40 : Oversold. else : Range
         /// </summary>
         /// <param name="closePrices">0-indexed double array of close prices</param>
         /// <param name="curIndex">Current index. If (curIndex - period + 1) < 1 => return NaN</param>

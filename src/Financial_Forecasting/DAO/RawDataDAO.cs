@@ -75,7 +75,7 @@ namespace DAO
         }
 
         /// <summary>
-        /// Process RawData
+        /// Process raw data in input file, and save it into output file
         /// </summary>
         /// <param name="ifName">Input file name (the name of #.csv file that contains raw data)</param>
         /// <param name="ofName">Output file name (the name of #'.csv file that contains outputs)</param>
@@ -84,13 +84,12 @@ namespace DAO
         /// Type 2: Collect Close Price from yesterday to numDaysBefore days ago, ROC+numDaysPredict is output.
         /// Type 3: Collect ROC - 1,2,3,5,8. ClosePrice+numDaysPredict is output.
         /// Type 4: Collect ROC - 1 -> numDaysBefore. ROC+numDaysPredict is output.
-        /// Type 6: Collect IndicatorsDAO. ROC+numDaysPredict is output.
+        /// Type 6: Collect Indicators. ROC+numDaysPredict is output.
         /// Type 7: Collect DataPoints (Open, High, Low, Close, Volume) from yesterday to numDaysBefore days ago. ClosePrice+numDaysPredict is output.
         /// Type 8: Collect DataPoints (Open, High, Low, Close) from yesterday to numDaysBefore days ago. ROC+numDaysPredict is output
         /// </param>
         /// <param name="numDaysBefore">Number of past days to collect</param>
         /// <param name="numDaysPredict">Number of days to predict</param>
-        /// Job: Process raw data in input file, and save it into output file
         public void ProcessRawData(string ifName, string ofName, int type, int numDaysBefore, int numDaysPredict)
         {
             RawDataDTO rdd = LoadData(ifName);
